@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class StartUI : MonoBehaviour
+{
+
+    /// <summary>
+    /// Scene 2 is the selection scene.
+    /// </summary>
+    public void GotoSelect()
+    {
+        Game.Instance.Sound.PlayEffect("button");
+        Game.Instance.LoadScene(2);
+    }
+}

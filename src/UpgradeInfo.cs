@@ -1,0 +1,9 @@
+/// <summary>
+/// Typed upgrade row, filled by StaticData.InitUpgradeInfo.
+/// </summary>
+public class UpgradeInfo 
+{
+    public int id;
+    
+    public float parameter;
+}
