@@ -5,11 +5,11 @@ public class StartUI : MonoBehaviour
 {
 
     /// <summary>
-    /// Scene 2 is the selection scene.
+    /// Scene 1 is the selection scene.
     /// </summary>
     public void GotoSelect()
     {
         Game.Instance.Sound.PlayEffect("button");
-        Game.Instance.LoadScene(2);
+        Game.Instance.LoadScene(1);
     }
 }
