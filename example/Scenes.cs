@@ -33,6 +33,8 @@ public static class Scenes
         Engine.Prefabs["Prefabs/Animation/GetAnimation"] = () => Prefab<GetAnimation>("GetAnimation");
         Engine.Prefabs["Prefabs/Animation/GetResAnim"] = () => Prefab<GetResAnim>("GetResAnim");
         Engine.Prefabs["Prefabs/Animation/MapLockAnimation"] = () => Node("MapLockAnimation");
+        Engine.Prefabs["Prefabs/OBJ/Coin"] = () => Pickup("Coin", ScoreType.Coin, 50);
+        Engine.Prefabs["Prefabs/OBJ/Fuel"] = () => Pickup("Fuel", ScoreType.Fuel, 0);
         Engine.Prefabs["Prefabs/OBJ/AchievePre"] = () => Prefab<AchievePreUI>("AchievePre", "cups:3", "btn_get+Button");
     }
 
@@ -59,13 +61,17 @@ public static class Scenes
 
         Fill(Screen<Pause>(tools, "SettingsMenu"));
         Fill(Screen<UISign>(tools, "Sign"), "btn_Sign:7", "img_SignsOk:7");
-        Fill(Screen<MapSelect>(tools, "MapSelect"), "ItemType_obj:5+Button", "Locks:5");
+        MapSelect maps = Screen<MapSelect>(tools, "MapSelect");
+        maps.ItemType_obj = List(maps.transform, "MapList", ScrollType.Map, 5, "ItemType_obj");
+        Fill(maps, "Locks:5");
 
         UILevelSelect levels = Screen<UILevelSelect>(tools, "LevelSelect");
         levels.LevelPre = Engine.MakeAsset(() => Prefab<LevelPreUI>("LevelPre", "star:3").AddComponent<Button>().gameObject);
         Fill(levels, "LvItems:0");
 
-        Fill(Screen<UICarSelect>(tools, "CarSelect"), "CarItems:" + CarCount + "+Button", "Locks:" + CarCount, "-shopPlane");
+        UICarSelect cars = Screen<UICarSelect>(tools, "CarSelect");
+        cars.CarItems = List(cars.transform, "CarList", ScrollType.Car, CarCount, "CarItems");
+        Fill(cars, "Locks:" + CarCount, "-shopPlane");
         Fill(Screen<Upgrade>(tools, "Upgrade"), "upgradeBtns:4", "slider_Lv:4", "icon_Fuel+Button", "icon_Torque+Button",
             "icon_Wheel+Button", "icon_Suspension+Button", "-UpgradePlane", "-shopPlane");
 
@@ -135,7 +141,29 @@ public static class Scenes
         GameObject terrain = Node("TerrainLevel" + index);
         terrain.AddComponent<GroundCollision>();
         terrain.AddComponent<Collider2D>();
+        terrain.AddComponent<PickupPlacer>();
         return terrain;
+    }
+
+    static GameObject Pickup(string name, ScoreType type, int value)
+    {
+        GameObject pickup = Node(name);
+        pickup.AddComponent<Collider2D>().isTrigger = true;
+        ScoreItem item = pickup.AddComponent<ScoreItem>();
+        item.Type = type;
+        item.Value = value;
+        return pickup;
+    }
+
+    // A scroll list moved by buttons, over items that are buttons.
+    static GameObject[] List(Transform parent, string name, ScrollType type, int count, string item)
+    {
+        ButtonScrollRect list = Node(name, parent).AddComponent<ButtonScrollRect>();
+        list.Type = type;
+        list.scrollRect = list.gameObject.AddComponent<ScrollRect>();
+        list.scrollRect.content = Node("Content", list.transform).transform;
+        return Enumerable.Range(0, count).Select(i => Make(typeof(GameObject), item + i, list.scrollRect.content, false, new[] { "Button" }))
+            .Cast<GameObject>().ToArray();
     }
 
     static T Screen<T>(MenuTools tools, string name) where T : MonoBehaviour

@@ -8,7 +8,7 @@ public class LevelPreUI : MonoBehaviour
     public Image[] star;
     /// <summary>
     /// Shows the level number one-based. Locked levels disable the button, and unlocked ones colour
-    /// their stars from PassStarNum.
+    /// their stars from PassStarNum and start their level on a click.
     /// </summary>
     public void DataBind(LevelPre levelPre)
     {
@@ -44,6 +44,7 @@ public class LevelPreUI : MonoBehaviour
                     break;
             }
             gameObject.GetComponent<Button>().enabled = true;
+            gameObject.GetComponent<Button>().onClick.AddListener(() => SelectCurrent(m_LevelPre.LevelID));
         }
         else
         {

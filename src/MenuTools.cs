@@ -200,14 +200,14 @@ public class MenuTools : View
         if (Input.GetKeyDown(KeyCode.H))
         {
             PlayerPrefs.DeleteAll();
-            CoinsTXT.text = PlayerPrefs.GetInt("Coins").ToString();
+            CoinsTXT.text = Saver.GetGolds().ToString();
         }
 
         if (Input.GetKeyDown(KeyCode.V))
         {
-            // The V key adds startScore coins directly under the "Coins" key.
-            PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") + startScore);
-            CoinsTXT.text = PlayerPrefs.GetInt("Coins").ToString();
+            // The V key adds startScore to the saved golds.
+            Saver.SetGolds(Saver.GetGolds() + startScore);
+            CoinsTXT.text = Saver.GetGolds().ToString();
         }
 
     }

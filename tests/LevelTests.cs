@@ -167,6 +167,24 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void PickupsPayCoinsRefillFuelAndGoBackToThePool()
+    {
+        Level();
+        Run("touch " + Car + "/WheelL " + Terrain, "trigger " + Car + "/Body " + Terrain + "/Coin", "wait 1");
+        Assert.Equal(50, Saver.GetGolds());
+        Assert.Equal("50", Text("Canvas/CoinTXT"));
+        Run("trigger " + Car + "/Body " + Terrain + "/Fuel");
+        Assert.InRange(Fuel(), 29.5f, 30f);
+        Assert.Equal(2, Find(Terrain).transform.childCount);
+        Run("call Canvas Pausing", "call Canvas/Pause_Menu Exit");
+        Assert.Equal(4, Find("Game").transform.childCount);
+        Assert.False(Find("Game/Coin").activeSelf);
+        Run("call MenuTools ChooseLevel");
+        Assert.Equal(4, Find(Terrain).transform.childCount);
+        Assert.Equal(0, Find("Game").transform.childCount);
+    }
+
+    [Fact]
     public void PauseStopsTimeAndEverySecondPauseShowsAnAd()
     {
         StringWriter log = new StringWriter();

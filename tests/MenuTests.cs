@@ -310,6 +310,78 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void CarListChoosesAndBuysACarForGems()
+    {
+        Saver.SetDiams(200);
+        SameDay();
+        Menu();
+        Run("call MenuTools OnClickSelectCar");
+        Run("call MenuTools/CarSelect/CarList Next", "call MenuTools/CarSelect/CarList Next", "call MenuTools/CarSelect/CarList Next");
+        Assert.Equal(3, Saver.GetCurrentShowCar());
+        Assert.Equal("Res/CarUI/car4", Sprite("MenuTools/img_carIcon"));
+        Run("press MenuTools/CarSelect/CarList/Content/CarItems3");
+        Assert.True(Shown("MenuTools/CarSelect/shopPlane"));
+        Assert.Equal("200", Text("MenuTools/CarSelect/txt_BuyPrice"));
+        Run("call MenuTools/CarSelect BuyCarSrue");
+        Assert.Equal(0, Saver.GetDiams());
+        Assert.Equal(3, Saver.GetCarUnlock(3));
+        Assert.Equal(2, Saver.GetAchieveProgress(3));
+        Assert.False(Shown("MenuTools/CarSelect/Locks3"));
+        Run("press MenuTools/CarSelect/CarList/Content/CarItems3");
+        Assert.True(Shown("MenuTools/Upgrade"));
+    }
+
+    [Fact]
+    public void CarListStopsAtItsEnds()
+    {
+        Menu();
+        Run("call MenuTools OnClickSelectCar", "call MenuTools/CarSelect/CarList Last");
+        Assert.Equal(0, Saver.GetCurrentShowCar());
+    }
+
+    [Fact]
+    public void BuyingACarShortOfMoneyShowsTheTipOrTheGoldShop()
+    {
+        Menu();
+        Run("call MenuTools OnClickSelectCar", "call MenuTools/CarSelect/CarList Next", "call MenuTools/CarSelect BuyCarSrue");
+        Assert.True(Shown("MenuTools/ShopUI"));
+        Saver.SetCurrentShowCar(3);
+        Run("call MenuTools/CarSelect BuyCarSrue");
+        Assert.Equal("No gems!", Text("MenuTools/CarSelect/GetResAnim(Clone)/txt_tipsInfo"));
+        Assert.Equal(0, Saver.GetCarUnlock(3));
+    }
+
+    [Fact]
+    public void MapListMovesTheMenusMapIcon()
+    {
+        Menu();
+        Run("call MenuTools OnClickMap", "call MenuTools/MapSelect/MapList Next");
+        Assert.Equal("Res/Level/lvl_item_1", Sprite("MenuTools/img_mapIcon"));
+    }
+
+    [Fact]
+    public void ClearedLevelsButtonReplaysIt()
+    {
+        Saver.SetLevelProgress(2);
+        Menu();
+        Run("press " + Grid + "#0");
+        Assert.Equal(2, Engine.ActiveScene);
+        Assert.Equal(0, MVC.GetModel<GameModel>().PlayLevelIndex);
+    }
+
+    [Fact]
+    public void DebugKeysAddGoldsAndWipeTheSave()
+    {
+        Menu();
+        Run("key V");
+        Assert.Equal(10000, Saver.GetGolds());
+        Assert.Equal("10000", Text("MenuTools/CoinsTXT"));
+        Run("key H");
+        Assert.Equal(0, Saver.GetGolds());
+        Assert.Equal("0", Text("MenuTools/CoinsTXT"));
+    }
+
+    [Fact]
     public void BackKeyShowsTheTipThenQuits()
     {
         Menu();
