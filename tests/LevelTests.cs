@@ -141,9 +141,12 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void WinExitReturnsToLevelSelect()
+    public void WinRetryReplaysAndExitReturnsToLevelSelect()
     {
         Level();
+        Run("trigger " + Car + "/Body " + Terrain, "call Canvas/Win_Menu Retry");
+        Assert.Equal(0, Model.PlayLevelIndex);
+        Assert.True(Model.IsPlaying);
         Run("trigger " + Car + "/Body " + Terrain, "call Canvas/Win_Menu Exit");
         Assert.Equal(1, Engine.ActiveScene);
         Assert.True(Shown("MenuTools/LevelSelect"));
