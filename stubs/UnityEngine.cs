@@ -662,9 +662,11 @@ namespace UnityEngine
                 if (routine != null)
                     b.StartCoroutine(routine);
             }
+            // Only the Start pass starts behaviours, so one list serves the three passes below.
+            List<MonoBehaviour> started = Running(true);
             if (Time.timeScale > 0)
-                Send("FixedUpdate");
-            Send("Update");
+                Send(started, "FixedUpdate");
+            Send(started, "Update");
             foreach (Coroutine c in routines.ToList())
             {
                 if (!routines.Contains(c) || !c.Ready)
@@ -672,7 +674,7 @@ namespace UnityEngine
                 if (!Runs(c.owner, false) || !c.Advance())
                     routines.Remove(c);
             }
-            Send("LateUpdate");
+            Send(started, "LateUpdate");
             Input.keysDown.Clear();
 
             foreach (KeyValuePair<Object, double> p in pendingDestroy.ToList())
@@ -803,9 +805,9 @@ namespace UnityEngine
             return all.SelectMany(g => g.GetComponents<MonoBehaviour>()).Where(b => !startedOnly || b.started).ToList();
         }
 
-        static void Send(string message)
+        static void Send(List<MonoBehaviour> behaviours, string message)
         {
-            foreach (MonoBehaviour b in Running(true))
+            foreach (MonoBehaviour b in behaviours)
             {
                 MethodInfo m = FindMethod(b.GetType(), message);
                 if (m != null && Runs(b))
