@@ -13,6 +13,7 @@ internal class StartLevelCommand : Controller
         PlayerPrefs.SetInt("TempGolds",Saver.GetGolds());
         PlayerPrefs.SetInt("TempDiams", Saver.GetDiams());
         Saver.SetSelect("CarSelect", Saver.GetCurrentShowCar());
+        Saver.SetSelect(Consts.LevelSelect, args.LevelIndex);
         Game.Instance.LoadScene(2);
     }
 }

@@ -111,6 +111,7 @@ public class UISign : View {
 				Destroy(getanim, 1.5f);
 				
 				Saver.SetSignIn(day);
+				SendEvent("E_UpdataCions");
 				SignIsTime = "false";
 				Saver.SetSignIsTime(SignIsTime);
 				StartCoroutine(Close());

@@ -138,6 +138,8 @@ public class LevelTests : GameTest
         Run("call Canvas/Win_Menu Next");
         Assert.Equal(1, Model.PlayLevelIndex);
         Assert.NotNull(Find("Terrain/TerrainLevel1(Clone)"));
+        Run("trigger " + Car + "/Body Terrain/TerrainLevel1(Clone)", "call Canvas/Win_Menu Exit", "call MenuTools ChooseLevel");
+        Assert.NotNull(Find("Terrain/TerrainLevel1(Clone)"));
     }
 
     [Fact]

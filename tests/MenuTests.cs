@@ -90,6 +90,7 @@ public class MenuTests : GameTest
         Assert.False(Enabled("MenuTools/Sign/btn_Sign1"));
         Run("press MenuTools/Sign/btn_Sign0", "press MenuTools/Sign/btn_Sign0");
         Assert.Equal(500, Saver.GetGolds());
+        Assert.Equal("500", Text("MenuTools/CoinsTXT"));
         Assert.Equal(1, Saver.GetSignIn());
         Assert.True(Shown("MenuTools/Sign/img_SignsOk0"));
         Run("wait 1.8");
