@@ -10,27 +10,37 @@ public class CarInput : MonoBehaviour
     //控车
     IEnumerator Start()
     {
-        // Finds the car controller 0.3 s after start; the input handlers below need it to be set.
+        // Finds the car controller 0.3 s after start; Car() finds it for input that comes earlier.
         yield return new WaitForSeconds(0.3f);
         carController = FindObjectOfType<NewCarController>();
     }
     public void Gas()
     {
-        carController.IsGasDownOn();
+        Car().IsGasDownOn();
     }
 
     public void Brake()
     {
-        carController.IsBrakeDownOn();
+        Car().IsBrakeDownOn();
     }
 
     public void ReleaseGas()
     {
-        carController.IsGasDownOff();
+        Car().IsGasDownOff();
     }
 
     public void ReleaseBrake()
     {
-        carController.IsBrakeDownOff();
+        Car().IsBrakeDownOff();
+    }
+
+    // The car is looked up again while it is not found yet or after a revival destroyed it.
+    NewCarController Car()
+    {
+        if (carController == null)
+        {
+            carController = FindObjectOfType<NewCarController>();
+        }
+        return carController;
     }
 }

@@ -182,8 +182,8 @@ public class GameModel : Model
 
     public void EndLevel(bool isSuccess)
     {
-        // Progress only moves forward, so replaying a level already cleared changes nothing, and
-        // neither does the return screen.
+        // Progress only moves forward, so replaying a level already cleared changes no progress;
+        // the return screen is set on every win.
         if (isSuccess && PlayLevelIndex > LevelProgress)
         {
             m_LevelProgress = PlayLevelIndex;
@@ -213,7 +213,10 @@ public class GameModel : Model
             // counts, so the index is shifted by one: clearing level 0 gives 1.
             Saver.SetAchieveProgress(0, m_LevelProgress + 1);
             Saver.SetAchieveProgress(2, m_MapProgress + 1);
+        }
 
+        if (isSuccess)
+        {
             //过关返回界面判断
             //Map：0-53 1-79 2-91 3-103 4-115
             switch (PlayLevelIndex)
@@ -249,9 +252,9 @@ public class GameModel : Model
     {
         m_IsPlaying = false;
         m_PlayLevelIndex = -1;
-        // Map progress and the play-map index are left in memory here, even though storage for
-        // both is reset to -1.
+        // The play-map index is left in memory here; map progress is reset with its storage.
         m_LevelProgress = -1;
+        m_MapProgress = -1;
 
         Saver.SetLevelProgress(-1);
         Saver.SetMapProgress(-1);

@@ -280,7 +280,7 @@ public class LevelCanvas : View
                 img_FuelLow.gameObject.SetActive(false);
                 // This keeps being called every 0.05 s while the value stays negative and play
                 // continues, so several DeadFuel coroutines can stack up. Each one only opens the
-                // panel if the fuel is still empty.
+                // panel if the fuel is still empty and the level has not ended.
                 StartFuelFinish();
             }
         }
@@ -402,8 +402,8 @@ public class LevelCanvas : View
     {
         yield return new WaitForSeconds(1f);
         // The level is only lost if fuel has not been refilled during the 1 s grace period, for
-        // example by a pickup.
-        if (FuelTime <= 0)
+        // example by a pickup, and no earlier ending has stopped play.
+        if (FuelTime <= 0 && GameModel.IsPlaying)
         {
             ResurgencePlane();
         }

@@ -30,7 +30,8 @@ public class MapSelect : View
         }
 
         Game.Instance.Sound.PlayEffect("button");
-        SendEvent("E_UILevelSelect");
+        // The level select opens on the chosen map.
+        SendEvent("E_UILevelSelect", id);
         Hide();
     }
 

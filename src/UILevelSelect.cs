@@ -39,15 +39,14 @@ public class UILevelSelect : View
 
 
     /// <summary>
-    /// Chooses which block of levels to build from map progress and level progress. Map 0 has three
-    /// pages of 18 starting at levels 0, 18 and 36. Map 1 has 18 starting at 54, or 8 starting at
-    /// 72 once progress reaches 71. Maps 2, 3 and 4 have 12 each, starting at 80, 92 and 104. Any
-    /// other map builds nothing.
+    /// Chooses which block of levels to build from the map it opens on and level progress. Map 0
+    /// has three pages of 18 starting at levels 0, 18 and 36. Map 1 has 18 starting at 54, or 8
+    /// starting at 72 once progress reaches 71. Maps 2, 3 and 4 have 12 each, starting at 80, 92
+    /// and 104. Any other map builds nothing.
     /// </summary>
     private void LoadingLevel()
     {
         levelId = Saver.GetLevelProgress();
-        MapId = Saver.GetMapProgress();
         int MapiD = 0;
         int baseLevel = 0;
         switch (MapId)
@@ -298,6 +297,8 @@ public class UILevelSelect : View
         {
             // This event toggles: it hides the screen if it is open and shows it if it is closed.
             case "E_UILevelSelect":
+                // A map button sends its map; the other screens open the map of the saved progress.
+                MapId = data is int ? (int)data : Saver.GetMapProgress();
                 if (gameObject.activeSelf)
                     Hide();
                 else
@@ -308,6 +309,7 @@ public class UILevelSelect : View
                     Hide();
                 break;
             case "E_OpenSelectLevel":
+                MapId = Saver.GetMapProgress();
                 if (!gameObject.activeSelf)
                     Show();
                 break;

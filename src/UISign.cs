@@ -121,6 +121,7 @@ public class UISign : View {
 				yield return new WaitForSeconds(1.8f);
 				btn_Sign[m_day].transform.DOKill();
 				this.gameObject.SetActive(false);
+				Saver.ShowBanner();
 		}
 		
 		//显示

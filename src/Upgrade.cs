@@ -518,10 +518,10 @@ public class Upgrade : View
                     case 1:
                         // Re-read from Saver; id and the caps come from the last LoadUpgrade.
                         Fuel = Saver.GetFuelLv(id);
+                        txt_Info.text = "With a bigger gas tank,Go further without worry of not having enough range!";
                         if (Fuel < maxFuelLv)
                         {
                             btn_Upgrade.gameObject.SetActive(true);
-                            txt_Info.text = "With a bigger gas tank,Go further without worry of not having enough range!";
                             txt_Price.text = Saver.UpgradePrice(Fuel, fuelData).ToString();
                             // The button is shared by all four parts. Without clearing it first,
                             // one click would run the upgrade of every part opened so far.
@@ -539,10 +539,10 @@ public class Upgrade : View
                         break;
                     case 2:
                         Engine = Saver.GetEngineLv(id);
+                        txt_Info.text = "Upgrade engine results in MORE horsepower!This helps you go faster ,On any surface without worry,So step on the gas!";
                         if (Engine < maxEngineLv)
                         {
                             btn_Upgrade.gameObject.SetActive(true);
-                            txt_Info.text = "Upgrade engine results in MORE horsepower!This helps you go faster ,On any surface without worry,So step on the gas!";
                             txt_Price.text = Saver.UpgradePrice(Engine, enhineData).ToString();
                             btn_Upgrade.onClick.RemoveAllListeners();
                             btn_Upgrade.onClick.AddListener(() =>
@@ -558,10 +558,10 @@ public class Upgrade : View
                         break;
                     case 3:
                         Wheel = Saver.GetWheelLv(id);
+                        txt_Info.text = "Upgrade tires makes your car have better traction,So no need to have too much power with better road control!";
                         if (Wheel < maxWheelLv)
                         {
                             btn_Upgrade.gameObject.SetActive(true);
-                            txt_Info.text = "Upgrade tires makes your car have better traction,So no need to have too much power with better road control!";
                             txt_Price.text = Saver.UpgradePrice(Wheel, wheelData).ToString();
                             btn_Upgrade.onClick.RemoveAllListeners();
                             btn_Upgrade.onClick.AddListener(() =>
@@ -577,10 +577,10 @@ public class Upgrade : View
                         break;
                     case 4:
                         Suspension = Saver.GetSuspensionLv(id);
+                        txt_Info.text = "With stiffer suspension,On need to worry about handing performance,Your car is going to handle any road and track in its way!";
                         if (Suspension < maxSuspensionLv)
                         {
                             btn_Upgrade.gameObject.SetActive(true);
-                            txt_Info.text = "With stiffer suspension,On need to worry about handing performance,Your car is going to handle any road and track in its way!";
                             txt_Price.text = Saver.UpgradePrice(Suspension, suspensionData).ToString();
                             btn_Upgrade.onClick.RemoveAllListeners();
                             btn_Upgrade.onClick.AddListener(() =>

@@ -97,6 +97,9 @@ public class LevelTests : GameTest
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(8f, Find(Car + "/Body").transform.position.y);
         Assert.InRange(Fuel(), 29.5f, 30f);
+        // The second empty tank ends the level once, even when time runs on after it.
+        Run("wait 37.2", "call Canvas Pausing", "call Canvas/Pause_Menu Resume", "wait 2");
+        Assert.Equal(1, PlayerPrefs.GetInt("LostNum"));
     }
 
     [Fact]

@@ -146,6 +146,7 @@ public class MenuTests : GameTest
     [Fact]
     public void MapSelectUnlocksReachedMapsAndGoesOnToLevels()
     {
+        Saver.SetLevelProgress(60);
         Saver.SetMapProgress(1);
         Menu();
         Run("call MenuTools OnClickMap");
@@ -157,6 +158,10 @@ public class MenuTests : GameTest
         Run("call MenuTools/MapSelect OnClickPlay");
         Assert.False(Shown("MenuTools/MapSelect"));
         Assert.True(Shown("MenuTools/LevelSelect"));
+        Assert.Equal("55", Text(Grid + "#0/txt_Lv"));
+        // A map button opens the levels of that map.
+        Run("call MenuTools OnClickMap", "call MenuTools/MapSelect SelectCurrent 0");
+        Assert.Equal("37", Text(Grid + "#0/txt_Lv"));
     }
 
     [Fact]
